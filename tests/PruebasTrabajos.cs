@@ -158,6 +158,15 @@ public class PruebasTrabajos : IDisposable
         Assert.True(M.tgNarracion.isOn && M.esNarracion);
         Assert.True(Visible("CanvasNarracion"));
         Assert.False(Visible("CanvasMenuPrincipal"));
+
+        // And the same the other way.
+        Escena.Ejecutar("toca btnMenu");
+        Escena.Ejecutar("toca tgAnimacion");
+        Assert.False(M.tgNarracion.isOn || M.esNarracion);
+        Escena.Ejecutar("toca btnMenu");
+        Escena.Ejecutar("toca tgAnimacion");
+        Assert.True(M.tgAnimacion.isOn && M.esAnimacion);
+        Assert.True(Visible("CanvasAnimaciones"));
     }
 
     [Fact]
@@ -316,6 +325,6 @@ public class PruebasTrabajos : IDisposable
         Construir();
         Assert.Same(GameObject.Find("ARCamera").GetComponent<DigitalEyewearBehaviour>(), DigitalEyewearBehaviour.Instance);
         UnityEngine.Object.Destroy(GameObject.Find("ARCamera"));
-        Assert.True(DigitalEyewearBehaviour.Instance == null);
+        Assert.Null(DigitalEyewearBehaviour.Instance);
     }
 }
