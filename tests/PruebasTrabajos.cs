@@ -298,9 +298,12 @@ public class PruebasTrabajos : IDisposable
         Assert.True(Visible("CanvasMenuPrincipal"));
         Assert.False(Visible("CanvasAnimaciones"));
 
-        // The last found page drops its content once the menu shows with recognition on.
+        // The last found page drops its content once the menu shows with recognition on, even
+        // after another page was lost.
         Escena.Ejecutar("toca tgAnimacion");
+        Escena.Ejecutar("ve 8");
         Escena.Ejecutar("ve 3");
+        Escena.Ejecutar("pierde 8");
         Escena.Ejecutar("toca btnMenu");
         Assert.False(Visible("CanvasAnimaciones"));
         Assert.False(Animador("IT3").GetBool("play"));

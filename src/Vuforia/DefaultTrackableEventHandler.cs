@@ -177,8 +177,12 @@ namespace Vuforia
         private void OnTrackingLost()
         {
 
-            // Clearing this stops the Update check from matching this target again.
-            ModeloVista.instance.iTReconocido = null;
+            // Clearing this stops the Update check from matching this target again. Another
+            // target's loss leaves the recognised name in place.
+            if (ModeloVista.instance.iTReconocido == mTrackableBehaviour.TrackableName)
+            {
+                ModeloVista.instance.iTReconocido = null;
+            }
             // Includes inactive children, so everything under the target is hidden.
             Renderer[] rendererComponents = GetComponentsInChildren<Renderer>(true);
             Collider[] colliderComponents = GetComponentsInChildren<Collider>(true);
