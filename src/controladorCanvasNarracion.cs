@@ -85,7 +85,7 @@ public class controladorCanvasNarracion : MonoBehaviour{
 		btnSiguiente.gameObject.SetActive(false);
 		btnAnterior.gameObject.SetActive(false);
 		//carga el audio de la página
-		audioPag.clip = Resources.Load ("audios/narracion/" + ModeloVista.instance.listaPaginas[i]) as AudioClip;;
+		audioPag.clip = Resources.Load ("audios/narracion/" + ModeloVista.instance.listaPaginas[i]) as AudioClip;
 		audioPag.enabled = true;
 		//el audio de la página empieza a reproducirse en cuanto se carga
 		if (!audioPag.isPlaying){
